@@ -1,7 +1,6 @@
 using System;
 using GeneXus.Data;
 using GeneXus.Data.NTier;
-using GeneXus.Attributes;
 using GeneXus.Utils;
 
 namespace GeneXus.Programs {
