@@ -5,7 +5,7 @@ set -e
 cd "$(dirname "$0")"
 if ! command -v pg_lsclusters >/dev/null; then
 	apt-get update
-	apt-get install -y postgresql
+	DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
 pg_lsclusters -h | while read version cluster port status rest; do
 	[ "$status" = online ] || pg_ctlcluster "$version" "$cluster" start
