@@ -13,13 +13,19 @@ namespace GeneXus.Programs {
 	/// </summary>
 	public class eliminarfefacturaconerTest {
 		private static readonly DateTime Fecha = new DateTime( 2026, 3, 1 );
+		private static readonly string Connection = DefaultConnection();
 		private static readonly string[] Tables = ((string)Sql( "SELECT string_agg(table_name, ',') FROM information_schema.columns WHERE column_name = @p0", "fecabid" )).Split( ',' );
 
-		private static Object Sql( string text, params Object[] values )
+		private static string DefaultConnection( )
 		{
 			GxContext settings = new GxContext();
 			DataStoreUtil.LoadDataStores( settings );
-			using ( NpgsqlConnection connection = new NpgsqlConnection( settings.dataStores["Default"].connectionString ) )
+			return settings.dataStores["Default"].connectionString;
+		}
+
+		private static Object Sql( string text, params Object[] values )
+		{
+			using ( NpgsqlConnection connection = new NpgsqlConnection( Connection ) )
 			{
 				connection.Open();
 				NpgsqlCommand command = new NpgsqlCommand( text, connection );
