@@ -18,7 +18,6 @@ namespace GeneXus.Programs {
 		private long A3FECabId ;
 		private long A1EmpresaId ;
 		private string AV13Pgmname ;
-		private string scmdbuf ;
 		private string A103FECabEstadoFactura ;
 		private DateTime AV9FEFEchaAlta ;
 		private DateTime A2FEFechaAlta ;
@@ -211,7 +210,6 @@ namespace GeneXus.Programs {
 		public override void initialize( )
 		{
 			AV13Pgmname = "";
-			scmdbuf = "";
 			P00802_A103FECabEstadoFactura = new string[] {""} ;
 			P00802_n103FECabEstadoFactura = new bool[] {false} ;
 			P00802_A3FECabId = new long[1] ;
