@@ -252,7 +252,6 @@ namespace GeneXus.Programs {
 			);
 			// Used as the source name in the prcdebugfile log entries.
 			AV13Pgmname = "EliminarFEFacturaconER";
-			AV13Pgmname = "EliminarFEFacturaconER";
 			context.Gx_err = 0;
 		}
 
