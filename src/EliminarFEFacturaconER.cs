@@ -105,7 +105,7 @@ namespace GeneXus.Programs {
 		private void executePrivate( )
 		{
 			// Logged before the lookup, so every call leaves a trace even when no invoice matches.
-			new prcdebugfile(context ).execute( AV13Pgmname, "Factura a sincronizar : " + StringUtil.Str( (decimal)(AV8EmpresaId), 18, 0) + " --" + context.localUtil.DToC( AV9FEFEchaAlta, 2, "/") + "--    " + StringUtil.Str( (decimal)(AV10FECabId), 15, 0));
+			new prcdebugfile(context ).execute( AV13Pgmname, "Factura a sincronizar : " + StringUtil.Str( AV8EmpresaId, 18, 0) + " --" + context.localUtil.DToC( AV9FEFEchaAlta, 2, "/") + "--    " + StringUtil.Str( AV10FECabId, 15, 0));
 			/* Using cursor P00802 */
 			pr_default.execute(0, new Object[] {AV8EmpresaId, AV10FECabId, AV9FEFEchaAlta});
 			// Status 101 means the cursor has no more rows.
@@ -122,7 +122,7 @@ namespace GeneXus.Programs {
 				// loop.
 				if ( (0==A6FEIDDocNro) )
 				{
-					new prcdebugfile(context ).execute( AV13Pgmname, "Factura a sincronizar : " + StringUtil.Str( (decimal)(A1EmpresaId), 18, 0) + " --" + context.localUtil.DToC( A2FEFechaAlta, 2, "/") + "--    " + StringUtil.Str( (decimal)(A3FECabId), 15, 0));
+					new prcdebugfile(context ).execute( AV13Pgmname, "Factura a sincronizar : " + StringUtil.Str( A1EmpresaId, 18, 0) + " --" + context.localUtil.DToC( A2FEFechaAlta, 2, "/") + "--    " + StringUtil.Str( A3FECabId, 15, 0));
 					/* Using cursor P00803 */
 					pr_default.execute(1, new Object[] {AV8EmpresaId, AV9FEFEchaAlta, AV10FECabId});
 					pr_default.close(1);

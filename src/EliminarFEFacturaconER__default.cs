@@ -150,7 +150,7 @@ namespace GeneXus.Programs {
 		private void cursorDefinitions()
 		{
 			// Built on the first getCursors call.
-			if (def == (CursorDef[])null)
+			if (def == null)
 			{
 				// The select only matches an invoice in state NC or ND with FEIDDocNro = 0, and
 				// FOR UPDATE locks that row until commit. Each delete runs inside its own
